@@ -109,7 +109,7 @@ namespace SyteRio
             if (!Directory.Exists(targetDir)) Directory.CreateDirectory(targetDir);
             var baseDir = Path.GetFullPath(targetDir);
             // GetEntryPath compares by prefix, so the base must end in a separator.
-            if (!Path.EndsInDirectorySeparator(baseDir))
+            if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 baseDir += Path.DirectorySeparatorChar;
             using (System.IO.Compression.ZipArchive zipArchive = System.IO.Compression.ZipFile.OpenRead(path))
             {
@@ -147,7 +147,7 @@ namespace SyteRio
         private static string GetEntryPath(string baseDir, string relativePath)
         {
             var fullPath = Path.GetFullPath(Path.Combine(baseDir, relativePath));
-            var checkPath = Path.EndsInDirectorySeparator(fullPath) ? fullPath : fullPath + Path.DirectorySeparatorChar;
+            var checkPath = fullPath.EndsWith(Path.DirectorySeparatorChar.ToString()) ? fullPath : fullPath + Path.DirectorySeparatorChar;
             // The separator appended to both sides keeps a sibling such as "out2" from matching
             // base "out\", while the base folder itself still passes. An entry that resolves
             // outside throws, stopping the loop; files already extracted stay.
