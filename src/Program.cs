@@ -37,13 +37,13 @@ namespace SyteRio
                 Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
                 AppDomain.CurrentDomain.UnhandledException += (sender, e) =>
                 {
-                    Exception tem = e.ExceptionObject as Exception;
-                    if (tem.InnerException != null)
-                        tem = tem.InnerException;
+                    Exception exception = e.ExceptionObject as Exception;
+                    if (exception.InnerException != null)
+                        exception = exception.InnerException;
                     // Messages containing these texts are not shown. Only one level of
                     // InnerException is unwrapped.
-                    if (tem.Message.IndexOf("尝试除以零") == -1 && tem.Message.IndexOf("忽略") == -1)
-                        MessageBox.Show(tem.Message);
+                    if (exception.Message.IndexOf("尝试除以零") == -1 && exception.Message.IndexOf("忽略") == -1)
+                        MessageBox.Show(exception.Message);
                 };
                 // DPI awareness has to be set before Global.Start creates windows.
                 SetUI();
