@@ -119,9 +119,9 @@ namespace SyteRio
                     var entry = zipArchive.Entries[i];
                     if (entry.FullName.EndsWith("/")) //目录
                     {
-                        var tempFile = GetEntryPath(baseDir, entry.FullName);
-                        if (!Directory.Exists(tempFile))
-                            Directory.CreateDirectory(tempFile);
+                        var entryDir = GetEntryPath(baseDir, entry.FullName);
+                        if (!Directory.Exists(entryDir))
+                            Directory.CreateDirectory(entryDir);
                     }
                     else
                     {
@@ -130,9 +130,9 @@ namespace SyteRio
                         var lastIndex = entry.FullName.LastIndexOf('/');
                         if (lastIndex > -1)
                         {
-                            var tempFile = GetEntryPath(baseDir, entry.FullName.Substring(0, lastIndex));
-                            if (!Directory.Exists(tempFile))
-                                Directory.CreateDirectory(tempFile);
+                            var entryDir = GetEntryPath(baseDir, entry.FullName.Substring(0, lastIndex));
+                            if (!Directory.Exists(entryDir))
+                                Directory.CreateDirectory(entryDir);
                         }
                         var fullName = GetEntryPath(baseDir, entry.FullName);
                         // Existing files are kept, not overwritten, so a rerun only adds missing
