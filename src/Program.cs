@@ -80,8 +80,8 @@ namespace SyteRio
                 {
                     using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
                     {
-                        int dpi = GetDeviceCaps(graphics.GetHdc(), 118);
-                        if (dpi < 1920)
+                        int desktopWidth = GetDeviceCaps(graphics.GetHdc(), 118);
+                        if (desktopWidth < 1920)
                             SetProcessDPIAware();
                     }
                 }
